@@ -33,8 +33,8 @@ public class Spawner : MonoBehaviour {
 
         
 
-        // Holds 100 crates. spawnCrate writes at cratesCount, which only StartGame resets, so a
-        // 101st drop in one scene has no slot.
+        // Holds the last 100 crates. spawnCrate writes at cratesCount wrapped to the array's length,
+        // so drops past 100 reuse the oldest slots.
         inGameCrate = new GameObject[100];
     }
     
@@ -57,7 +57,7 @@ public class Spawner : MonoBehaviour {
                                             new Vector3(transform.position.x, transform.position.y, 0),
                                             Quaternion.Euler(new Vector3(0, 0, 0)));
 
-            inGameCrate[cratesCount] = tempGo;
+            inGameCrate[cratesCount % inGameCrate.Length] = tempGo;
 
             sr.enabled = false;
 
