@@ -29,6 +29,12 @@ public static class Program
             }
             Console.WriteLine(Screen());
         }
+        Quit();
+    }
+
+    /// <summary>The app's end: OnApplicationQuit to what is in play.</summary>
+    public static void Quit()
+    {
         foreach (GameObject go in Engine.inPlay.ToList())
         {
             Engine.Send(go, "OnApplicationQuit");
@@ -120,6 +126,8 @@ public static class Program
         }
     }
 
+    static bool GameLoaded => Engine.inPlay.Contains(controller);
+
     /// <summary>The newest crate in play, or null.</summary>
     public static GameObject Crate() => Engine.inPlay.LastOrDefault(o => o.tag == "crate");
 
@@ -177,7 +185,7 @@ public static class Program
                 }
                 return null;
             case "click":
-                if (words.Length < 2 || !Buttons.Contains(words[1]) || controller == null)
+                if (words.Length < 2 || !Buttons.Contains(words[1]) || !GameLoaded)
                 {
                     return "no button for that: click takes one of " + string.Join(", ", Buttons);
                 }
@@ -191,7 +199,7 @@ public static class Program
     /// <summary>One line of what is on screen.</summary>
     public static string Screen()
     {
-        if (controller == null)
+        if (!GameLoaded)
         {
             return FormattableString.Invariant($"t {Engine.time:0.00}  logo");
         }
