@@ -136,7 +136,6 @@ namespace UnityEngine
         {
             Component c = (Component)MemberwiseClone();
             c.gameObject = owner;
-            c.name = owner.name;
             return c;
         }
     }
@@ -263,11 +262,8 @@ namespace UnityEngine
 
     public class LocalUser
     {
-        public bool authenticated;
-
         public void Authenticate(Action<bool> callback)
         {
-            authenticated = true;
             Console.WriteLine("Play Games: player signed in");
             callback(true);
         }
@@ -374,11 +370,14 @@ namespace UnityEngine
             {
                 foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
                 {
-                    if (method == "Start" && mb.started)
+                    if (method == "Start")
                     {
-                        continue;
+                        if (mb.started)
+                        {
+                            continue;
+                        }
+                        mb.started = true;
                     }
-                    mb.started |= method == "Start";
                     Call(mb, method, null);
                 }
             }
