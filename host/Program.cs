@@ -11,8 +11,6 @@ public static class Program
 {
     public static readonly string[] Buttons = { "menuToPlaying", "ShowRewardedVideo", "resetGame", "ShowLeaderboards", "ShowAchievements" };
 
-    const string NoCrate = "no crate yet: tap to drop one";
-
     public static GameObject controller, titleMenu, gameoverMenu, spawner, cam, ground, videoButton;
     public static TextMeshProUGUI scoreText, bestText;
 
@@ -142,6 +140,11 @@ public static class Program
         float number = 0;
         bool hasNumber = words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out number) && number >= 0;
         GameObject crate = Crate();
+        if (crate == null && (words[0] == "land" || words[0] == "fall" || words[0] == "overlap"))
+        {
+            return "no crate yet: tap to drop one";
+        }
+        Collider2D collider = crate?.GetComponent<Collider2D>();
         switch (words[0])
         {
             case "tap":
@@ -155,32 +158,20 @@ public static class Program
                 Engine.Run(number);
                 return null;
             case "land":
-                if (crate == null)
-                {
-                    return NoCrate;
-                }
                 Engine.Send(crate, "OnCollisionEnter2D");
                 return null;
             case "fall":
-                if (crate == null)
-                {
-                    return NoCrate;
-                }
-                Engine.Send(ground, "OnTriggerEnter2D", crate.GetComponent<Collider2D>());
+                Engine.Send(ground, "OnTriggerEnter2D", collider);
                 return null;
             case "overlap":
-                if (crate == null)
-                {
-                    return NoCrate;
-                }
                 if (!hasNumber || number != (int)number)
                 {
                     return "overlap takes a whole number of physics steps, as in: overlap 30";
                 }
                 for (int i = 0; i < number; i++)
                 {
-                    Engine.Send(cam, "OnTriggerStay2D", crate.GetComponent<Collider2D>());
-                    Engine.Send(spawner, "OnTriggerStay2D", crate.GetComponent<Collider2D>());
+                    Engine.Send(cam, "OnTriggerStay2D", collider);
+                    Engine.Send(spawner, "OnTriggerStay2D", collider);
                     Engine.Frame();
                 }
                 return null;

@@ -19,13 +19,10 @@ namespace GooglePlayGames
 {
     public class PlayGamesPlatform
     {
-        static PlayGamesClientConfiguration configuration;
-
         public static PlayGamesPlatform Instance { get; private set; }
 
         public static void InitializeInstance(PlayGamesClientConfiguration config)
         {
-            configuration = config;
         }
 
         public static void Activate()
