@@ -65,9 +65,6 @@ public class gameController : MonoBehaviour {
 
         spawnerScript = spawnerGO.GetComponent<Spawner>();
         pannelStartPos = titleMenu.transform.position;
-        // Besides moving the menu, this reports the first-game and play-count achievements on
-        // every scene load. The next line puts the menu back.
-        moveTitleMenuAway();
         moveTitleMenuToStartPos();
 
 	}

@@ -81,6 +81,7 @@ public class GameTests
         Assert.True(sr.enabled);
         Assert.Same(Spawner.sprite[Spawner.CurrentCrate], sr.sprite);
         Assert.Contains("score 0  best 0  menu none", Screen);
+        Assert.Equal(1, Social.achievements["YOUR_ACHIEVEMENT_ID_3"]);
     }
 
     [Fact]
