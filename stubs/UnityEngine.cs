@@ -44,9 +44,7 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public Vector3 eulerAngles;
-
-        public static Quaternion Euler(Vector3 euler) => new Quaternion { eulerAngles = euler };
+        public static Quaternion Euler(Vector3 euler) => new Quaternion();
     }
 
     public class Object
