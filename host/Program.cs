@@ -88,7 +88,7 @@ public static class Program
             crate.AddComponent<Animator>();
             crate.AddComponent<AudioSource>();
             crate.AddComponent<ParticleSystem>();
-            crate.AddComponent<BecomeKiometicOnCollision>();
+            crate.AddComponent<BecomeKinematicOnCollision>();
             crate.AddComponent<playSoundOnCollison>();
             crate.AddComponent<CrateAi>();
             sp.crateType[i] = crate;

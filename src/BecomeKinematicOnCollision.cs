@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class BecomeKiometicOnCollision : MonoBehaviour {
+public class BecomeKinematicOnCollision : MonoBehaviour {
 
     Rigidbody2D rb;
 
@@ -9,11 +9,11 @@ public class BecomeKiometicOnCollision : MonoBehaviour {
 
         // Each contact schedules a freeze 0.1 s later, which stops the body and locks position and
         // rotation.
-        Invoke("becomeImortal", 0.1f);
+        Invoke("becomeKinematic", 0.1f);
 
     }
 
-    void becomeImortal()
+    void becomeKinematic()
     {
         rb = GetComponent<Rigidbody2D>();
         rb.velocity = Vector2.zero;
