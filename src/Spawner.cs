@@ -76,7 +76,7 @@ public class Spawner : MonoBehaviour {
         }
     }
 
-    void checkScoreAcheivements()
+    void checkScoreAchievements()
     {
         // Exact matches work because the score rises by one per call, so each of 5, 10, 15, 20 and
         // 25 is hit once per run.
@@ -113,7 +113,7 @@ public class Spawner : MonoBehaviour {
 
         // Each call counts one point, including the StartGame call that lifts -1 to 0.
         score++;
-        checkScoreAcheivements();
+        checkScoreAchievements();
 
 
         scoreText.text = score.ToString();
@@ -131,12 +131,12 @@ public class Spawner : MonoBehaviour {
         sr.enabled = false;
     }
 
-    public void setCandropFlse()
+    public void setCanDropFalse()
     {
         canDrop = false;
     }
 
-    public void setCandroptrue()
+    public void setCanDropTrue()
     {
         canDrop = true;
     }

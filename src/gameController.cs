@@ -21,11 +21,11 @@ public class gameController : MonoBehaviour {
     private camMover camScript;
     public GameObject cam;
 
-    private touchDetector tuchScript;
+    private touchDetector touchScript;
 
     private Spawner spawnerScript;
 
-    private Vector2 pannelStartPos;
+    private Vector2 panelStartPos;
     private int score;
     private int highScore;
 
@@ -54,7 +54,7 @@ public class gameController : MonoBehaviour {
         // GetInt returns 0 when no high score has been saved yet.
         highScore = PlayerPrefs.GetInt("HighScore");
         camScript = cam.GetComponent<camMover>();
-        tuchScript = cam.GetComponent<touchDetector>();
+        touchScript = cam.GetComponent<touchDetector>();
         adScript = admobObj.GetComponent<admobads>();
         
 
@@ -64,7 +64,7 @@ public class gameController : MonoBehaviour {
         
 
         spawnerScript = spawnerGO.GetComponent<Spawner>();
-        pannelStartPos = titleMenu.transform.position;
+        panelStartPos = titleMenu.transform.position;
         moveTitleMenuToStartPos();
 
 	}
@@ -88,7 +88,7 @@ public class gameController : MonoBehaviour {
     public void moveTitleMenuToStartPos()
     {
         
-        titleMenu.transform.position = pannelStartPos;
+        titleMenu.transform.position = panelStartPos;
     }
 
     void moveGameoverMenuToStartPos()
@@ -116,7 +116,7 @@ public class gameController : MonoBehaviour {
         }
 
         // Both menus use the title menu's start position; x -2000 keeps them off-screen.
-        gameoverMenu.transform.position = pannelStartPos;
+        gameoverMenu.transform.position = panelStartPos;
     }
 
     void moveVideoButtonIn()
@@ -169,14 +169,14 @@ public class gameController : MonoBehaviour {
     public void setCantdrop()
     {
         // Drops are blocked both at the spawner and at tap input.
-        spawnerScript.setCandropFlse();
-        tuchScript.setCanTouch(false);
+        spawnerScript.setCanDropFalse();
+        touchScript.setCanTouch(false);
     }
 
     void setCanDrop()
     {
-        spawnerScript.setCandroptrue();
-        tuchScript.setCanTouch(true);
+        spawnerScript.setCanDropTrue();
+        touchScript.setCanTouch(true);
     }
 
     void continuePlaying()
