@@ -53,11 +53,9 @@ public class Spawner : MonoBehaviour {
     {
         if(canDrop == true)
         {
-            GameObject tempGo = Instantiate(crateType[CurrentCrate],
+            inGameCrate[cratesCount % inGameCrate.Length] = Instantiate(crateType[CurrentCrate],
                                             new Vector3(transform.position.x, transform.position.y, 0),
-                                            Quaternion.Euler(new Vector3(0, 0, 0)));
-
-            inGameCrate[cratesCount % inGameCrate.Length] = tempGo;
+                                            Quaternion.identity);
 
             sr.enabled = false;
 

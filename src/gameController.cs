@@ -99,9 +99,7 @@ public class gameController : MonoBehaviour {
         // canContinue, and only Start sets it again.
         if(canContinue == true) {
             // When no video is ready, the gray button is shown in its place.
-            bool isVideoReady = Advertisement.IsReady("rewardedVideo");
-
-            if (isVideoReady == true)
+            if (Advertisement.IsReady("rewardedVideo"))
             {
                 moveVideoButtonIn();
             }

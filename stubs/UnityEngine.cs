@@ -44,7 +44,7 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public static Quaternion Euler(Vector3 euler) => new Quaternion();
+        public static Quaternion identity => new Quaternion();
     }
 
     public class Object
